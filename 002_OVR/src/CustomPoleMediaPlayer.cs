@@ -197,7 +197,8 @@ public class CustomPoleMediaPlayer : MonoBehaviour {
 	}
 
 	void SetVolume(float volume) {
-		conf.volume = Math.Min(1f, Math.Max(0f, volume));
+		// Kept in whole hundredths, the steps of conf.xml's 0..100.
+		conf.volume = (float)Math.Round(Math.Min(1f, Math.Max(0f, volume)), 2);
 		if (_movie.MovieInstance != null) {
 			_movie.MovieInstance.Volume = conf.volume;
 		}
