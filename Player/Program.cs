@@ -89,10 +89,11 @@ public class Program
             uv = new[] { new Vector2(0, 0), new Vector2(1, 0), new Vector2(1, 1), new Vector2(0, 1) },
             triangles = new[] { 0, 2, 1, 0, 3, 2 }
         };
-        Part("ScreenL", 8).transform.parent = screen.transform;
-        Part("ScreenR", 9).transform.parent = screen.transform;
-        GameObject.Find("ScreenL").AddComponent<MeshFilter>().mesh = flat;
-        GameObject.Find("ScreenR").AddComponent<MeshFilter>().mesh = flat;
+        foreach (GameObject eye in new[] { Part("ScreenL", 8), Part("ScreenR", 9) })
+        {
+            eye.transform.parent = screen.transform;
+            eye.AddComponent<MeshFilter>().mesh = flat;
+        }
     }
 
     /// <summary>An object with a renderer, on a layer that one eye's camera sees (8 left, 9 right).</summary>

@@ -12,10 +12,7 @@ namespace UnityEngine
 
         public static void Destroy(Object obj)
         {
-            GameObject go = obj as GameObject;
-            if (go != null) FrameLoop.objects.Remove(go);
-            Component c = obj as Component;
-            if (c != null) c.gameObject.components.Remove(c);
+            FrameLoop.objects.Remove(obj as GameObject);
         }
     }
 
@@ -142,8 +139,6 @@ namespace UnityEngine
         }
 
         public void SetTriangles(int[] triangles, int submesh) { submeshes[submesh] = triangles; }
-
-        public int[] GetTriangles(int submesh) { return submeshes[submesh]; }
 
         public int[] triangles
         {

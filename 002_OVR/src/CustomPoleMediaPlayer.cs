@@ -115,12 +115,13 @@ public class CustomPoleMediaPlayer : MonoBehaviour {
 		HUD.filename = path;
 		isPicture = MyLib.CheckPicture(path);
 		if (isPicture) {
-			Texture2D tex = new Texture2D(2, 2);
-			tex.name = Path.GetFileName(path);
-			if (!File.Exists(path) || !tex.LoadImage(File.ReadAllBytes(path))) {
-				Stop("Can't open " + tex.name);
+			if (!File.Exists(path)) {
+				Stop("Can't open " + Path.GetFileName(path));
 				return;
 			}
+			Texture2D tex = new Texture2D(2, 2);
+			tex.name = Path.GetFileName(path);
+			tex.LoadImage(File.ReadAllBytes(path));
 			SetTexture(tex);
 			if (_movie.MovieInstance != null) {
 				_movie.MovieInstance.Pause();
