@@ -21,7 +21,6 @@ public class Program
         FrameLoop.Reset();
         int at = Array.IndexOf(args, "-scene");
         string scene = at >= 0 && at + 1 < args.Length ? args[at + 1] : "player";
-        string sample = Application.dataPath + "/ObjReader/Sample Files/";
         if (scene == "blur")
         {
             GameObject plane = new GameObject("BlurPlane");
@@ -41,6 +40,7 @@ public class Program
             new GameObject("LoadingText").AddComponent<GUIText>();
             ObjTextAssetLoader loader = new GameObject("ObjTextAssetLoader").AddComponent<ObjTextAssetLoader>();
             bool given = at + 3 < args.Length;
+            string sample = Application.dataPath + "/ObjReader/Sample Files/";
             loader.objFile = new TextAsset(File.ReadAllText(given ? args[at + 2] : sample + "Car_obj.txt"));
             loader.mtlFile = new TextAsset(File.ReadAllText(given ? args[at + 3] : sample + "Car_mtl.txt"));
         }
