@@ -138,9 +138,9 @@ public class ObjReader : MonoBehaviour
         string groupName = "default", material = "default";
         foreach (string line in obj.Split('\n'))
         {
-            string[] w = line.Trim().Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+            string rest;
+            string[] w = Words(line, out rest);
             if (w.Length == 0) continue;
-            string rest = line.Trim().Substring(w[0].Length).Trim();
             switch (w[0])
             {
                 case "v": v.Add(new Vector3(Number(w, 1), Number(w, 2), Number(w, 3))); break;
@@ -216,6 +216,15 @@ public class ObjReader : MonoBehaviour
         return i < 0 ? count + i : i - 1;
     }
 
+    /// <summary>The words of an OBJ or MTL line, and in rest the text after the first one (a name
+    /// may hold spaces).</summary>
+    static string[] Words(string line, out string rest)
+    {
+        string[] words = line.Trim().Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+        rest = words.Length > 0 ? line.Trim().Substring(words[0].Length).Trim() : string.Empty;
+        return words;
+    }
+
     static float Number(string[] words, int i)
     {
         return words.Length > i ? float.Parse(words[i], CultureInfo.InvariantCulture) : 0;
@@ -229,9 +238,9 @@ public class ObjReader : MonoBehaviour
         Material m = null;
         foreach (string line in mtl.Split('\n'))
         {
-            string[] w = line.Trim().Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+            string rest;
+            string[] w = Words(line, out rest);
             if (w.Length == 0) continue;
-            string rest = line.Trim().Substring(w[0].Length).Trim();
             if (w[0] == "newmtl")
             {
                 m = new Material(standard) { name = rest, color = Color.white };
