@@ -12,6 +12,18 @@ public class LoaderTests
     static Material MaterialOf(string name) { return GameObject.Find(name).renderer.material; }
     static int Vertices(string name) { return GameObject.Find(name).GetComponent<MeshFilter>().mesh.vertices.Length; }
 
+    /// <summary>Starts the objurl scene, which first shows "Loading... N%", and returns its text
+    /// once it stops loading.</summary>
+    static string LoadFromUrl(string url)
+    {
+        Build("-scene", "objurl", url);
+        Do("wait 0");
+        GUIText text = GameObject.Find("LoadingText").GetComponent<GUIText>();
+        Assert.StartsWith("Loading... ", text.text);
+        for (int i = 0; i < 1000 && text.text.StartsWith("Loading"); i++) Do("wait 0.1");
+        return text.text;
+    }
+
     [Fact]
     public void ObjSampleLoaderMakesTheCarWithAnOpaqueAndATransparentMaterial()
     {
@@ -68,23 +80,14 @@ public class LoaderTests
         }) { IsBackground = true }.Start();
         try
         {
-            Build("-scene", "objurl", "http://127.0.0.1:" + port + "/Car_obj.txt");
-            Do("wait 0");
-            GUIText text = GameObject.Find("LoadingText").GetComponent<GUIText>();
-            Assert.StartsWith("Loading... ", text.text);
-            for (int i = 0; i < 1000 && text.text.StartsWith("Loading"); i++) Do("wait 0.1");
-            Assert.Equal("Generated 2 GameObjects", text.text);
+            Assert.Equal("Generated 2 GameObjects", LoadFromUrl("http://127.0.0.1:" + port + "/Car_obj.txt"));
             Assert.Equal(0.4f, MaterialOf("Windscreen").color.a);
         }
         finally
         {
             server.Stop();
         }
-        Build("-scene", "objurl", "http://127.0.0.1:" + port + "/Car_obj.txt");
-        Do("wait 0");
-        GUIText failed = GameObject.Find("LoadingText").GetComponent<GUIText>();
-        for (int i = 0; i < 1000 && failed.text.StartsWith("Loading"); i++) Do("wait 0.1");
-        Assert.Equal("Generated 0 GameObject", failed.text);
+        Assert.Equal("Generated 0 GameObject", LoadFromUrl("http://127.0.0.1:" + port + "/Car_obj.txt"));
     }
 
     [Fact]
