@@ -7,7 +7,7 @@ public class MyLib {
 	public static string TimeToStr(float tm) {
 		// Rounds to whole seconds first: 125.4 gives "02:05", and 3725 gives "01:02:05".
 		TimeSpan ts = TimeSpan.FromSeconds(Math.Round(tm));
-		if (tm < 3600) {
+		if (ts.TotalSeconds < 3600) {
 			return (new DateTime(0) + ts).ToString("mm:ss");
 		}
 		else {
