@@ -104,7 +104,7 @@ public class RulesTests
     public void ShuffleDropsDuplicatesAndSaveEndsEveryEntryWithCrLf()
     {
         ArrayList al = new ArrayList { "b", "a", "b", "B" };
-        PlaylistReader.Shffule(ref al);
+        PlaylistReader.Shuffle(ref al);
         al.Sort(StringComparer.Ordinal);
         Assert.Equal(new object[] { "B", "a", "b" }, al.ToArray());
         PlaylistReader.Save(dir + "/playlist.txt", ref al);

@@ -208,7 +208,7 @@ public class CustomPoleMediaPlayer : MonoBehaviour {
 	}
 
 	public void MyMovieShuffle() {
-		PlaylistReader.Shffule(ref al);
+		PlaylistReader.Shuffle(ref al);
 		if (al.Count > 0) Play(0);
 	}
 

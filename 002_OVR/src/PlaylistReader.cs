@@ -165,7 +165,7 @@ public class PlaylistReader : MonoBehaviour {
 		}
 	}
 
-	public static void Shffule(ref ArrayList al) {
+	public static void Shuffle(ref ArrayList al) {
 		// Duplicates are removed first, keeping each first occurrence by exact, case-sensitive
 		// match.
 		ArrayList tmp_al = new ArrayList( al.Count);
