@@ -72,7 +72,7 @@ public class MoviePlayerHUD : VRGUI
     /// MovieManager, NDPlane and NDPlaneY. A missing one makes the Find result null and the next
     /// line throws.
     /// </summary>
-    private void Initilize()
+    private void Initialize()
     {
         Init = false;
         MovieManager = GameObject.Find("MovieManager");
@@ -131,7 +131,7 @@ public class MoviePlayerHUD : VRGUI
     {
         if (Init)
         {
-            Initilize();
+            Initialize();
         }
 
         GUI.skin = skin;
@@ -150,14 +150,14 @@ public class MoviePlayerHUD : VRGUI
                 GUILayout.BeginArea(new Rect((Screen.width / 2) - 200, (Screen.height / 2) - 180, 400, 210));
 
                 GUILayout.BeginHorizontal("box");
-                string stly = " PLAY";
+                string playLabel = " PLAY";
                 // The label shows PAUSE only while a movie instance exists and is playing. With no
                 // instance the button still reads PLAY and calls the pause toggle.
                 if ((mp._movie.MovieInstance!=null)&&(mp._movie.MovieInstance.IsPlaying))
                 {
-                    stly = "PAUSE";
+                    playLabel = "PAUSE";
                 }
-                if (GUILayout.Button(stly, GUILayout.Width(120f)))
+                if (GUILayout.Button(playLabel, GUILayout.Width(120f)))
                 {
                     mp.MyMoviePause();
                 }
@@ -755,17 +755,17 @@ public class MoviePlayerHUD : VRGUI
     /// A single timestamp is shared by both directions. With wait set, any page turn within 0.5 s
     /// of the previous waited turn is ignored, whether forward or back.
     /// </summary>
-    float lastGoNextTime = 0;
+    float lastPageTurnTime = 0;
     public void GoNextPage(bool wait = false)
     {
 
         if (wait)
         {
-            if (Time.time - lastGoNextTime < 0.5)
+            if (Time.time - lastPageTurnTime < 0.5)
             {
                 return;
             }
-            lastGoNextTime = Time.time;
+            lastPageTurnTime = Time.time;
         }
 
         // Any page below 10 jumps to 10, so next from main (0) or help (1, 2) lands on 10. Past 16
@@ -787,11 +787,11 @@ public class MoviePlayerHUD : VRGUI
     {
         if (wait)
         {
-            if (Time.time - lastGoNextTime < 0.5)
+            if (Time.time - lastPageTurnTime < 0.5)
             {
                 return;
             }
-            lastGoNextTime = Time.time;
+            lastPageTurnTime = Time.time;
         }
         // Back from 10 gives 9, which maps to main page 0. Back from 0 gives -1, which wraps to
         // 16. Back from help page 1 or 2 steps down to 0 or 1.
