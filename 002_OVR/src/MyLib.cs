@@ -17,9 +17,9 @@ public class MyLib {
 
 	public static string utf8(string source, Encoding enc) {
 		Encoding u8 = Encoding.GetEncoding("UTF-8");
-		byte[] mae = enc.GetBytes(source);
-		byte[] sato = Encoding.Convert(enc, u8, mae);
-		return u8.GetString(sato);
+		byte[] sourceBytes = enc.GetBytes(source);
+		byte[] utf8Bytes = Encoding.Convert(enc, u8, sourceBytes);
+		return u8.GetString(utf8Bytes);
 	}
 
 	/// <summary>
