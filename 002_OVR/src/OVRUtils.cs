@@ -23,8 +23,6 @@ public class OVRUtils
 
     public void Blit(RenderTexture source, RenderTexture dest, Material m, bool flip)
     {
-        Material mat = m;
-
         // Draws go to dest, and RenderTexture.active is left pointing at it afterwards.
         RenderTexture.active = dest;
 
@@ -34,9 +32,9 @@ public class OVRUtils
         // Ortho space maps 0..1 onto the whole target, matching the quad's vertex range.
         GL.LoadOrtho();
 
-        for (int i = 0; i < mat.passCount; ++i)
+        for (int i = 0; i < m.passCount; ++i)
         {
-            mat.SetPass(i);
+            m.SetPass(i);
             DrawQuad(flip);
         }
         GL.PopMatrix();
